@@ -14,9 +14,10 @@ using System.Data;
 namespace CustomerOrderStatusService
 {
     /// <summary>
-    /// One instance may serve several calls, and rtnMessage is held in a field, so a value left by
-    /// the details call is seen by a later status-types call.
+    /// A new instance serves each call, so rtnMessage left by a details call is never seen by a
+    /// later status-types call.
     /// </summary>
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class CustomerOrderStatusService : OrderStatusService
     {
 
@@ -374,12 +375,12 @@ namespace CustomerOrderStatusService
                 };
                 Status status8 = new Status()
                 {
-                    id = 90,
+                    id = 99,
                     name = "Canceled"
                 };
 
                 // This list differs from the names mapped in getOrderStatusDetails: 11 is named
-                // differently, and 90 appears here where details maps 99.
+                // differently.
                 Status[] statuses = { status1, status2, status3, status4, status5, status6, status7, status8 };
                 response.StatusArray = statuses;
             }

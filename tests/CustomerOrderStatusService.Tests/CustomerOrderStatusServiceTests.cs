@@ -55,8 +55,20 @@ namespace CustomerOrderStatusService.Tests
             var response = Types("C1001", "secret1");
 
             Assert.Null(response.errorMessage);
-            Assert.Equal(new[] { 10, 11, 20, 41, 43, 60, 80, 90 }, response.StatusArray.Select(s => s.id));
+            Assert.Equal(new[] { 10, 11, 20, 41, 43, 60, 80, 99 }, response.StatusArray.Select(s => s.id));
             Assert.Equal("Order Received", response.StatusArray[0].name);
+            Assert.Equal("Canceled", response.StatusArray.Single(s => s.id == 99).name);
+        }
+
+        [Fact]
+        public void GetOrderStatusTypes_ListsTheStatusesAfterADetailsCall()
+        {
+            Details("C1001", "secret1", 1, "PO-1001");
+
+            var response = Types("C1001", "secret1");
+
+            Assert.Null(response.errorMessage);
+            Assert.Equal(8, response.StatusArray.Length);
         }
 
         [Theory]
