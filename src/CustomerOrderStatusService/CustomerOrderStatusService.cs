@@ -126,11 +126,12 @@ namespace CustomerOrderStatusService
             }
             catch (iDB2Exception ex)
             {
+                throw;
             }
             finally
             {
-                // Runs even when Open itself threw; the caught exception leaves rtnMessage null,
-                // and the details call then reports 105.
+                // Runs even when Open itself threw; the exception then reaches the caller as a
+                // service fault.
                 myIDB2Connection.Close();
             }                      
 
@@ -274,14 +275,14 @@ namespace CustomerOrderStatusService
                     string expectedShipDate = node["expectedShipDate"].InnerText;
                     // The date must be exactly eight digits such as 20240315; ParseExact throws on
                     // anything else, including an empty element.
-                    dtActual = DateTime.ParseExact(expectedShipDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
-                    // The parsed date has Kind Unspecified, so ToUniversalTime treats it as server
-                    // local time and shifts it; midnight can move to the previous day.
+                    dtActual = DateTime.ParseExact(expectedShipDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal);
+                    // The date is read as UTC midnight, so ToUniversalTime leaves it on the same day
+                    // whatever the server's time zone.
                     dateTimeActual = Convert.ToDateTime(dtActual).ToUniversalTime();
                     orderStatusDetail.expectedShipDate = dateTimeActual;
 
                     string expectedDeliveryDate = node["expectedDeliveryDate"].InnerText;
-                    dtActual = DateTime.ParseExact(expectedDeliveryDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                    dtActual = DateTime.ParseExact(expectedDeliveryDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal);
                     dateTimeActual = Convert.ToDateTime(dtActual).ToUniversalTime();
                     orderStatusDetail.expectedDeliveryDate = dateTimeActual;
 

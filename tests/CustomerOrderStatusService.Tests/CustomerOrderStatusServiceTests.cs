@@ -43,8 +43,8 @@ namespace CustomerOrderStatusService.Tests
             Assert.Equal("CO5001", detail.factoryOrderNumber);
             Assert.Equal(60, detail.statusID);
             Assert.Equal("In Production", detail.statusName);
-            Assert.Equal(new DateTime(2024, 3, 15), detail.expectedShipDate.Value.ToLocalTime());
-            Assert.Equal(new DateTime(2024, 3, 20), detail.expectedDeliveryDate.Value.ToLocalTime());
+            Assert.Equal(new DateTime(2024, 3, 15), detail.expectedShipDate.Value.ToUniversalTime());
+            Assert.Equal(new DateTime(2024, 3, 20), detail.expectedDeliveryDate.Value.ToUniversalTime());
             Assert.Equal("Imprint proof approved", detail.additionalExplanation);
             Assert.Equal("Order Desk", Assert.Single(detail.ResponseToArray).name);
         }
