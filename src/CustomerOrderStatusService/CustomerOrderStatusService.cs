@@ -175,14 +175,11 @@ namespace CustomerOrderStatusService
             }
             else
             {
-                string uKey = request.referenceNumber;
-
                 XmlDocument doc = new XmlDocument();
 
-                string XmlString = rtnXMLString;
                 // Expects RTNDATA1 to hold well-formed XML; trailing padding in the CHAR value is
                 // accepted as whitespace, but anything else makes LoadXml throw.
-                doc.LoadXml(XmlString);
+                doc.LoadXml(rtnXMLString);
 
                 XmlNodeList nodeColl;
                 nodeColl = doc.GetElementsByTagName("OrderDetails");
@@ -278,12 +275,12 @@ namespace CustomerOrderStatusService
                     dtActual = DateTime.ParseExact(expectedShipDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal);
                     // The date is read as UTC midnight, so ToUniversalTime leaves it on the same day
                     // whatever the server's time zone.
-                    dateTimeActual = Convert.ToDateTime(dtActual).ToUniversalTime();
+                    dateTimeActual = dtActual.ToUniversalTime();
                     orderStatusDetail.expectedShipDate = dateTimeActual;
 
                     string expectedDeliveryDate = node["expectedDeliveryDate"].InnerText;
                     dtActual = DateTime.ParseExact(expectedDeliveryDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal);
-                    dateTimeActual = Convert.ToDateTime(dtActual).ToUniversalTime();
+                    dateTimeActual = dtActual.ToUniversalTime();
                     orderStatusDetail.expectedDeliveryDate = dateTimeActual;
 
                     string orderNotes = node["orderNotes"].InnerText;
