@@ -300,12 +300,12 @@ namespace CustomerOrderStatusService
                     i++;
                 }
 
-                OrderStatus orderStatusArray = new OrderStatus();
-                orderStatusArray.purchaseOrderNumber = xmlPONumber;
-                orderStatusArray.OrderStatusDetailArray = orderStatusDetails;
+                OrderStatus orderStatus = new OrderStatus();
+                orderStatus.purchaseOrderNumber = xmlPONumber;
+                orderStatus.OrderStatusDetailArray = orderStatusDetails;
 
-                OrderStatus[] orderStatus = { orderStatusArray };
-                response.OrderStatusArray = orderStatus;
+                OrderStatus[] orderStatuses = { orderStatus };
+                response.OrderStatusArray = orderStatuses;
             }
             return response;
         }
